@@ -217,9 +217,9 @@ public class Character : MonoBehaviour
 	}
 	public void ShowShieldHit()
 	{
-		GameObject PaPa =(GameObject) GameObject.Instantiate(ShieldHitParticle, ShieldHitParticle.transform.position, ShieldHitParticle.transform.rotation);
-		PaPa.SetActive(true);
-		Destroy(PaPa, 0.6f);
+		GameObject Particle = GameObject.Instantiate(ShieldHitParticle, ShieldHitParticle.transform.position, ShieldHitParticle.transform.rotation);
+		Particle.SetActive(true);
+		Destroy(Particle, 0.6f);
 	}
 
 
