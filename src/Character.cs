@@ -173,7 +173,7 @@ public class Character : MonoBehaviour
 		yield return new WaitForSeconds(SaldırıAnimasyonuyedek.attacktime);
 		SesKaunagı.PlayOneShot(KılıcSavurmaSesleri[UnityEngine.Random.Range(0, KılıcSavurmaSesleri.Length)]);
 		CanAttack2 = true;
-		Manager.PlayerAttcak(Yon,saldırıTuru);
+		Manager.PlayerAttack(Yon,saldırıTuru);
 
 		yield return new WaitForSeconds(SaldırıAnimasyonuyedek.attacklimittime);
 	}

@@ -61,7 +61,7 @@ public class GameManager : MonoBehaviour
 		}
 		return Enyakın;
 	}
-	public void PlayerAttcak(int Yon, int saldırıTuru)
+	public void PlayerAttack(int Yon, int saldırıTuru)
 	{
 		GameObject Hedef = EnyakınDusmanYon(Yon);
 		if (Hedef != null && Vector3.Distance(Hedef.transform.position, Player.transform.position) <= Menzil)
