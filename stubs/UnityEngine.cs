@@ -72,16 +72,16 @@ namespace UnityEngine
 	{
 		public string name;
 		public static void Destroy(GameObject o, float t = 0) => Engine.dead.Add((o, Time.time + t));
-		public static T[] FindObjectsOfType<T>() => Engine.all.Where(g => g.activeSelf).SelectMany(g => g.cs.OfType<T>()).ToArray();
+		public static T[] FindObjectsOfType<T>() => Engine.all.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToArray();
 		public static GameObject Instantiate(GameObject o, Vector3 position, Quaternion rotation)
 		{
 			Dictionary<object, object> m = new();
 			void Copy(GameObject g)
 			{
 				m[g] = g.MemberwiseClone();
-				foreach (Component c in g.cs)
+				foreach (Component c in g.components)
 					m[c] = c.MemberwiseClone();
-				foreach (Transform t in g.transform.ch)
+				foreach (Transform t in g.transform.children)
 					Copy(t.gameObject);
 			}
 			Copy(o);
@@ -102,7 +102,7 @@ namespace UnityEngine
 					}
 			GameObject k = (GameObject)m[o];
 			Engine.all.AddRange(m.Values.OfType<GameObject>());
-			k.transform.p = null;
+			k.transform.parentTransform = null;
 			k.transform.position = position;
 			k.transform.rotation = rotation;
 			return k;
@@ -112,7 +112,7 @@ namespace UnityEngine
 	{
 		public bool activeSelf = true;
 		public Transform transform;
-		public List<Component> cs = new();
+		public List<Component> components = new();
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -127,10 +127,10 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component, new()
 		{
 			T c = new() { gameObject = this };
-			cs.Add(c);
+			components.Add(c);
 			return c;
 		}
-		public T GetComponent<T>() => cs.OfType<T>().FirstOrDefault();
+		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 	}
 	public class Component : Object
 	{
@@ -142,24 +142,24 @@ namespace UnityEngine
 	{
 		public Vector3 position;
 		public Quaternion rotation;
-		internal Transform p;
-		internal List<Transform> ch = new();
+		internal Transform parentTransform;
+		internal List<Transform> children = new();
 		float Y => rotation.yaw * MathF.PI / 180;
 		public Vector3 localEulerAngles { get => new(0, rotation.yaw, 0); set => rotation.yaw = value.y; }
 		public Vector3 forward => new(MathF.Sin(Y), 0, MathF.Cos(Y));
 		public Vector3 up => new(0, 1, 0);
 		public Transform parent
 		{
-			get => p;
+			get => parentTransform;
 			set
 			{
-				p?.ch.Remove(this);
-				p = value;
-				value?.ch.Add(this);
+				parentTransform?.children.Remove(this);
+				parentTransform = value;
+				value?.children.Add(this);
 			}
 		}
-		public int childCount => ch.Count;
-		public Transform GetChild(int i) => ch[i];
+		public int childCount => children.Count;
+		public Transform GetChild(int i) => children[i];
 		public void LookAt(Vector3 v) => rotation.yaw = MathF.Atan2(v.x - position.x, v.z - position.z) * 180 / MathF.PI;
 		public void Translate(Vector3 v) => position += new Vector3(v.x * MathF.Cos(Y) + v.z * MathF.Sin(Y), v.y, v.z * MathF.Cos(Y) - v.x * MathF.Sin(Y));
 	}
@@ -222,25 +222,25 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public static List<GameObject> all = new();
-		public static List<(IEnumerator e, int f)> cos = new();
+		public static List<(IEnumerator e, int f)> coroutines = new();
 		public static List<(GameObject g, float t)> dead = new();
 		static int frame;
 		public static void Run(IEnumerator e)
 		{
 			if (e.MoveNext())
-				cos.Add((e, frame));
+				coroutines.Add((e, frame));
 		}
 		static void Call(object o, string n) => o.GetType().GetMethod(n, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(o, null);
 		static void Kill(GameObject g)
 		{
 			all.Remove(g);
-			foreach (Transform t in g.transform.ch)
+			foreach (Transform t in g.transform.children)
 				Kill(t.gameObject);
 		}
 		public static void Step()
 		{
 			foreach (GameObject g in all.ToArray())
-				foreach (MonoBehaviour m in g.cs.OfType<MonoBehaviour>().ToArray())
+				foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToArray())
 					if (g.activeSelf && m.enabled)
 					{
 						if (!m.started)
@@ -248,10 +248,10 @@ namespace UnityEngine
 						m.started = true;
 						Call(m, "Update");
 					}
-			foreach (var c in cos.ToArray())
+			foreach (var c in coroutines.ToArray())
 				if (c.f < frame && !(c.e.Current is WaitForSeconds w && w.t > Time.time))
 				{
-					cos.Remove(c);
+					coroutines.Remove(c);
 					Run(c.e);
 				}
 			foreach (var d in dead.ToArray())

@@ -13,7 +13,7 @@ public class Tests
 	public Tests()
 	{
 		Engine.all.Clear();
-		Engine.cos.Clear();
+		Engine.coroutines.Clear();
 		Engine.dead.Clear();
 		Time.timeScale = 1;
 		UnityEngine.Random.Range = (a, b) => a; // right side, kick, no helmet, no ad
