@@ -53,7 +53,7 @@ public class Tests
 	[Fact]
 	public void TapOnTheEnemysHalfTurnsAndKillsIt()
 	{
-		EnemyAI e = Near(8);
+		EnemyAI e = Near(gm.Menzil);
 		Tap(700); // top quarter, outside Recty
 		Assert.Equal(0, p.State);
 		Tap(100);
@@ -73,7 +73,7 @@ public class Tests
 		Assert.True(gm.IskalamaTime > 0);
 		Key(KeyCode.RightArrow);
 		Assert.True(p.CanAttack2);
-		Near(8);
+		Near(gm.Menzil);
 		Key(KeyCode.LeftArrow);
 		Step(14);
 		Assert.True(e.islive && gm.IskalamaTime > 0);
@@ -102,7 +102,7 @@ public class Tests
 		Assert.False(e.islive || e.KanObject.activeSelf);
 		Assert.True(e.AllCollidersRoagdoll[0].GetComponent<Rigidbody>().velocity.y > 0);
 		Assert.Contains(Engine.all, g => g.name == "ShieldHitParticle" && g.activeSelf);
-		e = Near(8);
+		e = Near(gm.Menzil);
 		Key(KeyCode.LeftArrow);
 		Step(15);
 		Assert.False(e.islive);
